@@ -40,10 +40,11 @@ public class Explosive : MonoBehaviour
 		// after f_time_destroy seconds.
 		SphereCollider sp_col = gameObject.AddComponent<SphereCollider>();
 		sp_col.radius = 1;
+		sp_col.isTrigger = true;
 		Invoke("Destroy", f_time_destroy);
 	}
 
-	void OnTriggernEnter (Collider other)
+	void OnTriggerEnter (Collider other)
 	{
 		if (other.gameObject.tag == "ObjectCan" || other.gameObject.tag == "Ball")
 		{
