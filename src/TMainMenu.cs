@@ -42,7 +42,7 @@ public class TMainMenu : MonoBehaviour {
 
     private void GoGame()
     {
-        Application.LoadLevel("LevelScene");
+        Application.LoadLevel("SelectLevel");
     }
 
     private void GoAchiev()
@@ -52,6 +52,7 @@ public class TMainMenu : MonoBehaviour {
 
     public void LoadLevel(string _level_name)
     {
+        Application.LoadLevel(_level_name);
     }
 
     /// <summary>
