@@ -280,8 +280,6 @@ public class _achievements_data : ScriptableObject
 	 	MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(xmlString));
 		XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8); 
 	 	xml_data = xs.Deserialize(memoryStream) as TAchXML;
-	 	// Replaces the list with new objects, so anything holding the old TAchievement instances
-	 	// no longer sees saved changes.
 	 	list_achievements = new List<TAchievement>(xml_data.xml_list);
 	 	list_achievements = list_achievements.OrderBy(o=>o.s_key_name).ToList();
 

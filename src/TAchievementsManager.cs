@@ -477,7 +477,6 @@ public class TAchievementsManager : MonoBehaviour
 	public void ResetAllSavedData()
 	{
 		data.ResetAll();
-		data.LoadFromXML();
 	}
 
 }

@@ -123,7 +123,7 @@ public class UIManager : MonoBehaviour {
 		// "Level_3".
 		PlayerPrefs.SetInt(_levelname + "_Unlocked", 1);
 		// The last level has no next level to unlock.
-		if(_levelname != "Level_126"){
+		if(_levelname != "Level_125"){
 			string l_level = "Level_" + (Application.loadedLevel - LEVELOFFSET + 1) ;
 			PlayerPrefs.SetInt(l_level + "_Unlocked", 1);
 		}

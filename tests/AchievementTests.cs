@@ -163,7 +163,9 @@ public class AchievementTests : GameTest
 		distance.f_target = 10;
 		_achievements_data data = Data(distance, Jumps());
 		Assert.False(data.AddAchievement(Jumps()));
-		Manager(data);
+		TAchievementsManager manager = Manager(data);
+		List<string> unlocked = new List<string>();
+		manager.OnAchievementUnlock += ach => unlocked.Add(ach.s_key_name);
 		Host.Frame();
 		TAchDispacher_Float.RegisterEvent_SetCurrent("RUN", 4);
 		Host.Run(0.4f);
@@ -175,6 +177,11 @@ public class AchievementTests : GameTest
 		Host.Frame();
 		Assert.DoesNotContain("f_current=\"4\"", PlayerPrefs.GetString(SaveKey));
 		Assert.Equal(0, data.GetByKey("distance").f_current);
+		TAchDispacher_Float.RegisterEvent_SetCurrent("RUN", 10);
+		Host.Run(0.4f);
+		Assert.Equal(new[] { "distance" }, unlocked);
+		Assert.Contains("f_current=\"10\"", PlayerPrefs.GetString(SaveKey));
+		Assert.Contains("b_unlocked=\"true\"", PlayerPrefs.GetString(SaveKey));
 
 		Assert.True(data.HayKey("jumps"));
 		data.DeleteAch(data.GetByKey("jumps"));

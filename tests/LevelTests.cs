@@ -218,6 +218,7 @@ public class LevelTests : GameTest
 
 		Play("Level_125");
 		End(won: true);
+		Assert.False(PlayerPrefs.HasKey("Level_126_Unlocked"));
 		Find("FinishPanel").SendMessage("NextLevel");
 		Host.Frame();
 		Assert.Equal("SelectLevel", Application.loadedLevelName);
