@@ -152,7 +152,7 @@ public class GameLogic : MonoBehaviour
 			// SI GANA!!
 			CancelInvoke("LoseGame");
 			UIManager.instance.YouWin(i_total_final_balls);
-			current_game_state = STATE.FINISH;
+			current_game_state = STATE.NOTHING;
 			Debug.Log("Ganaste");
 		} 
 	}
@@ -172,6 +172,7 @@ public class GameLogic : MonoBehaviour
 	void LoseGame ()
 	{
 		UIManager.instance.YouLose();
+		current_game_state = STATE.NOTHING;
 		Debug.Log("Perdiste!");
 	}
 

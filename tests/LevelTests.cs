@@ -171,7 +171,8 @@ public class LevelTests : GameTest
 		Assert.Equal(new[] { true, true, false }, new[] { stars.obj_star_1, stars.obj_star_2, stars.obj_star_3 }.Select(s => s.activeSelf));
 		Assert.Same(Find("UICamera").camera, panel.transform.FindChild("NextLevel").GetComponent<tk2dButton>().viewCamera);
 		Assert.Null(Find("btnPAUSE"));
-		Assert.Contains("[sound] win_music", Output.ToString());
+		Host.Run(0.5f);
+		Assert.Single(Output.ToString().Split('\n'), line => line == "[sound] win_music");
 	}
 
 	[Theory]
