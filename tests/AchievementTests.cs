@@ -5,7 +5,7 @@ using Xunit;
 using Type = TAchievement.ACHIVEMENT_TYPE;
 using When = TAchievement.CONDITION;
 
-/// <summary>Job 13: achievements saved as XML, moved by events, unlocked, announced and listed.</summary>
+/// <summary>Achievements saved as XML, moved by events, unlocked, announced and listed.</summary>
 public class AchievementTests : GameTest
 {
 	const string SaveKey = "TAchivementsSaveData";

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-/// <summary>Jobs 6 to 11 on the start's level: start, aim and shoot, barrels, win and lose, after the game, pause.</summary>
+/// <summary>The start's level: start, aim and shoot, barrels, win and lose, after the game, pause.</summary>
 public class LevelTests : GameTest
 {
 	static GameLogic Play(string level = "Level_1")

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-/// <summary>Jobs 1 to 5 and 12: splash, main menu, level list, loader, how to play and the kit screens.</summary>
+/// <summary>Splash, main menu, level list, loader, how to play and the kit screens.</summary>
 public class MenuTests : GameTest
 {
 	static string Loaded => Application.loadedLevelName;

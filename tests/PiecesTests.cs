@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-/// <summary>Jobs 14 to 18: saved-value sets, layers, moving pieces, tween samples, label colour and ads.</summary>
+/// <summary>Saved-value sets, layers, moving pieces, tween samples, label colour and ads.</summary>
 public class PiecesTests : GameTest
 {
 	[Fact]
