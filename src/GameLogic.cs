@@ -133,7 +133,7 @@ public class GameLogic : MonoBehaviour
 			if (Input.GetKeyDown(KeyCode.Space))
 			{
 				// Para testear poder
-				instance.CreateNewBall(1);
+				CreateNewBall(1);
 			}
 		}
 

@@ -30,12 +30,7 @@ public class TAchievementListItem : MonoBehaviour
 			return;
 		}
 
-		string current_value = string.Empty;
-		string target_value = string.Empty;
-
-		current_value = _ach.CurrentValue;
-		target_value = _ach.TargetValue;
-		text_progress.text = current_value + "/" + target_value;
+		text_progress.text = _ach.CurrentValue + "/" + _ach.TargetValue;
 	
 	}
 }

@@ -250,15 +250,13 @@ public class _achievements_data : ScriptableObject
 	 	xml_data = new TAchXML();
 	 	xml_data.xml_list = new List<TAchievement>(list_achievements) ;
 
-		string xmlString = null;
 		MemoryStream memoryStream = new MemoryStream();
 		XmlSerializer xs = new XmlSerializer(typeof(TAchXML));
 		XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8); 
 
 		xs.Serialize(xmlTextWriter, xml_data);
 
-		memoryStream = (MemoryStream)xmlTextWriter.BaseStream;
-		xmlString = UTF8ByteArrayToString(memoryStream.ToArray());
+		string xmlString = UTF8ByteArrayToString(memoryStream.ToArray());
 		PlayerPrefs.SetString("TAchivementsSaveData", xmlString);
 
 		// Sorting after the save keeps list order by key for callers; the XML already written
@@ -278,7 +276,6 @@ public class _achievements_data : ScriptableObject
 	 	string xmlString = PlayerPrefs.GetString("TAchivementsSaveData");
 	 	XmlSerializer xs = new XmlSerializer(typeof(TAchXML));
 	 	MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(xmlString));
-		XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8); 
 	 	xml_data = xs.Deserialize(memoryStream) as TAchXML;
 	 	list_achievements = new List<TAchievement>(xml_data.xml_list);
 	 	list_achievements = list_achievements.OrderBy(o=>o.s_key_name).ToList();

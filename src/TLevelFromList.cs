@@ -17,9 +17,8 @@ public class TLevelFromList :  MonoBehaviour
 		text_title.text = _name;
 		levelNameScene = _scene_name;
 		for (int i = 0; i < stars.Length; i++) {
-			string theSprite = string.Empty;
 			// Star i is golden when i+1 <= earned; for example, 2 earned lights stars 0 and 1.
-			theSprite = (i + 1 <= _stars_earned) ? "stargolden" : "blackstar";
+			string theSprite = (i + 1 <= _stars_earned) ? "stargolden" : "blackstar";
 			if (theSprite == "stargolden") {
 				stars[i].GetComponent<tk2dSprite>().SetSprite(theSprite);
 			} else {
@@ -38,7 +37,7 @@ public class TLevelFromList :  MonoBehaviour
 		// Unlock state comes from PlayerPrefs, not SetUp's flag. A missing key counts as locked,
 		// and any nonzero value unlocks.
 		int v = PlayerPrefs.GetInt(levelNameScene + "_Unlocked", 0);
-		bool u = (v == 0) ? false : true;
+		bool u = v != 0;
 		if (u) {
 			Debug.Log(levelNameScene);
 			TLevelLoader.LoadLevel(levelNameScene, loadWithLoader);

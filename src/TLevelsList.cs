@@ -93,7 +93,7 @@ public class TLevelsList : MonoBehaviour {
                 string s_stars = "Level_" + level;
                 int i_stars = PlayerPrefs.GetInt(s_stars + "_stars", 0);
 
-                bool unlocked = (PlayerPrefs.GetInt(s_stars + "_Unlocked", 0) == 0) ? false : true;
+                bool unlocked = PlayerPrefs.GetInt(s_stars + "_Unlocked", 0) != 0;
                 // Level 1 is always playable, whatever its saved flag says.
                 if (s_stars == "Level_1") unlocked = true;
                 
