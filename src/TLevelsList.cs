@@ -57,17 +57,17 @@ public class TLevelsList : MonoBehaviour {
             for (int i = 0; i < elements_per_world; i++)
             {
                 level++;
-                TLevelFromList levelInvitedContainerInstance = Instantiate(levelContainerPrefab) as TLevelFromList;
+                TLevelFromList levelContainerInstance = Instantiate(levelContainerPrefab) as TLevelFromList;
                 // Column and row within the world. With 5 per row, i = 7 gives column 2, row 1.
                 // elementPerRow must be above zero.
-                int i_new_row = i % elementPerRow;
+                int i_column = i % elementPerRow;
                 int i_row = i / elementPerRow;
-                levelInvitedContainerInstance.transform.parent = levelContainerPrefab.transform.parent;
-                levelInvitedContainerInstance.transform.localPosition = levelContainerPrefab.transform.localPosition;
+                levelContainerInstance.transform.parent = levelContainerPrefab.transform.parent;
+                levelContainerInstance.transform.localPosition = levelContainerPrefab.transform.localPosition;
 
                 float tot_y = -elementOffsets.y * i_row - y_offset;
 
-                levelInvitedContainerInstance.transform.localPosition += new Vector3(elementOffsets.x * i_new_row,
+                levelContainerInstance.transform.localPosition += new Vector3(elementOffsets.x * i_column,
                                                                                      tot_y,
                                                                                      0);
 
@@ -90,14 +90,14 @@ public class TLevelsList : MonoBehaviour {
                 }
 
                 string s_level = "Level " + level;
-                string s_stars = "Level_" + level;
-                int i_stars = PlayerPrefs.GetInt(s_stars + "_stars", 0);
+                string s_scene_name = "Level_" + level;
+                int i_stars = PlayerPrefs.GetInt(s_scene_name + "_stars", 0);
 
-                bool unlocked = PlayerPrefs.GetInt(s_stars + "_Unlocked", 0) != 0;
+                bool unlocked = PlayerPrefs.GetInt(s_scene_name + "_Unlocked", 0) != 0;
                 // Level 1 is always playable, whatever its saved flag says.
-                if (s_stars == "Level_1") unlocked = true;
+                if (s_scene_name == "Level_1") unlocked = true;
                 
-                levelInvitedContainerInstance.SetUp(s_level, i_stars, s_stars, unlocked);
+                levelContainerInstance.SetUp(s_level, i_stars, s_scene_name, unlocked);
             }
         }
         PlayerPrefs.SetInt("Level_1_Unlocked", 1);

@@ -64,8 +64,8 @@ public class TMainMenu : MonoBehaviour {
         for (int i = 0; i < 125; i++)
         {
             int level = i + 1;
-            string s_stars = "Level_" + level;
-            PlayerPrefs.SetInt(s_stars + "_Unlocked", 1);
+            string s_scene_name = "Level_" + level;
+            PlayerPrefs.SetInt(s_scene_name + "_Unlocked", 1);
         }       
     }
 

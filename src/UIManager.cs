@@ -142,13 +142,13 @@ public class UIManager : MonoBehaviour {
 			panel.transform.parent = cam.transform;
 			
 			
-			tk2dButton backMenu = panel.transform.FindChild("Panel").transform.FindChild("btnplay").GetComponent<tk2dButton>();
-			backMenu.viewCamera = cam;
-			tk2dButton backLevel = panel.transform.FindChild("Panel").transform.FindChild("btnreplay").GetComponent<tk2dButton>();
-			backLevel.viewCamera = cam;
+			tk2dButton playBtn = panel.transform.FindChild("Panel").transform.FindChild("btnplay").GetComponent<tk2dButton>();
+			playBtn.viewCamera = cam;
+			tk2dButton replayBtn = panel.transform.FindChild("Panel").transform.FindChild("btnreplay").GetComponent<tk2dButton>();
+			replayBtn.viewCamera = cam;
 			
-			tk2dButton nextLevel = panel.transform.FindChild("Panel").transform.FindChild("btnmenu").GetComponent<tk2dButton>();
-			nextLevel.viewCamera = cam;
+			tk2dButton menuBtn = panel.transform.FindChild("Panel").transform.FindChild("btnmenu").GetComponent<tk2dButton>();
+			menuBtn.viewCamera = cam;
 			
 			tk2dButton soundBtn = panel.transform.FindChild("Panel").transform.FindChild("btnsound").GetComponent<tk2dButton>();
 			soundBtn.viewCamera = cam;
